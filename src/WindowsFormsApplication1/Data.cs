@@ -88,19 +88,18 @@ namespace WindowsFormsApplication1
                 // affect the decision function and are not written.
                 if (element.a > 0)
                 {
+                    if (stream.Length > desc.Length) stream.Write(desc2, 0, desc2.Length);
                     serializer.WriteObject(stream, element);
-                    if (i != (values.Count - 1)) stream.Write(desc2, 0, desc2.Length);            
                 }
             }
 
-            desc = Encoding.ASCII.GetBytes("],\n  \"par\": {");
+            desc = Encoding.ASCII.GetBytes("],\n  \"par\": ");
             stream.Write(desc, 0, desc.Length); // запись данных
 
             serializer = new DataContractJsonSerializer(typeof(TParameter));
             serializer.WriteObject(stream, parameter);
-            stream.Write(desc2, 0, desc2.Length);            
 
-            desc = Encoding.ASCII.GetBytes("}");
+            desc = Encoding.ASCII.GetBytes("\n}");
             stream.Write(desc, 0, desc.Length); // запись данных
 
 
