@@ -1,9 +1,10 @@
 using SVM.API;
+using SVM.Entities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Lifetimes;
+using System.Runtime.Remoting.Lifetime;
 
 namespace SVM.BackgroundWorkers
 {
