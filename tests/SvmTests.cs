@@ -60,6 +60,7 @@ public class SvmTests : IClassFixture<ServerFixture>
         this.server = server;
         Directory.CreateDirectory(server.File("svm"));
         System.IO.File.WriteAllText(server.File("update/version.txt"), "0.0.0.1");
+        System.IO.File.Copy(Path.Combine(Base, "branches"), server.File("branches"), true);
         Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run").Close();
         foreach (var file in new[] { Settings.FilePath, CredentialSettings.FilePath, TerminalSettings.FilePath })
             System.IO.File.Delete(file);
@@ -297,6 +298,46 @@ public class SvmTests : IClassFixture<ServerFixture>
         Assert.True(hidden && !disposedWhenHidden && shownAgain);
         Assert.True(closed.IsDisposed);
         Assert.Contains("Exiting SVM", LogSince(log));
+    }
+
+    [Fact]
+    public void SvmApiAnsweringItsBranchListIsOnlineAndNotCheckedAgain()
+    {
+        var log = LogLength();
+        using (var form = new MainForm())
+        {
+            Assert.Equal(System.Drawing.Color.Green, form.Controls["lblSVMStatus"].ForeColor);
+            Assert.True(Get<bool>(form, "isSvmOnline"));
+            System.IO.File.WriteAllText(server.File("branches"), "{}");
+            System.IO.File.WriteAllText(Path.Combine(GlobalVariables.RequestFolderPath, "tick.json"), "[]");
+            Pump(() => !System.IO.File.Exists(Path.Combine(GlobalVariables.RequestFolderPath, "tick.json")));
+            Assert.Equal(System.Drawing.Color.Green, form.Controls["lblSVMStatus"].ForeColor);
+        }
+        Assert.DoesNotContain("Branch", LogSince(log));
+    }
+
+    [Fact]
+    public void SvmApiIsOfflineWithoutABranchList()
+    {
+        using (var form = new MainForm())
+        {
+            foreach (var answer in new[] { @"{""branch_id"": 1}", @"[{""branch_id"": 1, ""branch_name"": ""Main"", ""deleted_at"": null}]" })
+            {
+                System.IO.File.WriteAllText(server.File("branches"), answer);
+                var log = LogLength();
+                form.CheckSVMApi();
+                Assert.Contains("Unable to Deserialize Branch list", LogSince(log));
+                Assert.Contains(answer, LogSince(log));
+                Assert.Equal(System.Drawing.Color.Red, form.Controls["lblSVMStatus"].ForeColor);
+                Assert.False(Get<bool>(form, "isSvmOnline"));
+            }
+
+            CredentialSettings.Instance.SVMAPIHostName = "127.0.0.1:9/branches";
+            var before = LogLength();
+            form.CheckSVMApi();
+            Assert.Contains("Failed to get Branch And Terminal Info", LogSince(before));
+            Assert.Equal(System.Drawing.Color.Red, form.Controls["lblSVMStatus"].ForeColor);
+        }
     }
 
     [Fact]

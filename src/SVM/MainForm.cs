@@ -178,15 +178,14 @@ namespace SVM
         }
 
         /// <summary>
-        /// The SVM status is always set to offline here. Because isSvmOnline stays false, every
-        /// request cycle calls this again.
+        /// The SVM status is online when the SVM API answers its branch list. While isSvmOnline
+        /// stays false, every request cycle calls this again.
         /// </summary>
         public void CheckSVMApi()
         {
             lblSVMStatus.Text = "SVM: " + CredentialSettings.Instance.SVMAPIHostName;
-            lblSVMStatus.ForeColor = System.Drawing.Color.Red;
-            isSvmOnline = false;
-
+            isSvmOnline = new SVMAPI().GetBranchAndTerminalInfo();
+            lblSVMStatus.ForeColor = isSvmOnline ? System.Drawing.Color.Green : System.Drawing.Color.Red;
         }
 
         public void LoginToNVR()
