@@ -341,8 +341,42 @@ public class SvmTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void TheLibrariesAreEmbeddedInSvmExeAndLoadThroughTheLoader()
+    {
+        var output = Path.Combine(Base, "../../../../src/SVM/bin/Debug/net48");
+        Assert.All(LoaderDomain.Libraries, name => Assert.False(System.IO.File.Exists(Path.Combine(output, name + ".dll"))));
+        var folder = Path.Combine(Path.GetTempPath(), "svm-loader-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        System.IO.File.Copy(Path.Combine(output, "SVM.exe"), Path.Combine(folder, "SVM.exe"));
+        System.IO.File.Copy(typeof(LoaderDomain).Assembly.Location, Path.Combine(folder, "Tests.dll"));
+        var domain = AppDomain.CreateDomain("loader", null, new AppDomainSetup { ApplicationBase = folder });
+        try
+        {
+            domain.DoCallBack(LoaderDomain.LoadLibraries);
+            Assert.Equal(string.Join(",", LoaderDomain.Libraries), domain.GetData("loaded"));
+        }
+        finally
+        {
+            AppDomain.Unload(domain);
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
     public void PingHostAnswersForLoopback()
     {
         Assert.True(MainForm.PingHost("127.0.0.1"));
+    }
+}
+
+/// <summary>Runs in a domain that holds SVM.exe and none of the libraries it embeds.</summary>
+static class LoaderDomain
+{
+    public static readonly string[] Libraries = { "Newtonsoft.Json", "RestSharp", "ApplicationUpdater", "esdk_obs_.net_standard" };
+
+    public static void LoadLibraries()
+    {
+        Assembly.Load("SVM").GetType("Costura.AssemblyLoader").GetMethod("Attach").Invoke(null, null);
+        AppDomain.CurrentDomain.SetData("loaded", string.Join(",", Libraries.Select(name => Assembly.Load(name).GetName().Name)));
     }
 }

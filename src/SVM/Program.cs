@@ -21,6 +21,7 @@ namespace SVM
         [STAThread]
         private static void Main()
         {
+            Costura.AssemblyLoader.Attach();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
