@@ -41,6 +41,7 @@ namespace SVM.BackgroundWorkers
             info = (NVRRequestInfo)e.Argument;
             // MainForm starts the worker before it adds the request's queue row: wait for that row.
             SpinWait.SpinUntil(() => GlobalVariables.QueueList.Count >= info.index, 5000);
+
             var terminal = GlobalVariables.TerminalList.Find(x => x.TerminalNo == Convert.ToInt32(info.terminal_number));
             if (terminal == null)
                 throw new Exception("No terminal " + info.terminal_number + " in the terminal settings");
