@@ -146,6 +146,8 @@ public class SvmTests : IClassFixture<ServerFixture>
 
         using (var run = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run"))
             Assert.EndsWith(@"\SVM.exe", (string)run.GetValue("SVM"));
+        using (var svm = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\SVM"))
+            Assert.Equal(new object[] { "SVM", "1.0.10.0" }, new[] { svm.GetValue("Name"), svm.GetValue("Version") });
         Assert.Equal("VERSION: 1.0.10.0", version);
         Assert.Equal("NVR: 127.0.0.1", nvr);
         Assert.Contains("No Updates Available", LogSince(log));

@@ -90,7 +90,9 @@ namespace SVM.BackgroundWorkers
             }
             var files = (string[])e.Result;
             ActionLogger.Instance.Write("Downloaded " + files[0]);
-            GlobalVariables.UploadQueue.Add(row, files);
+            // Downloads that end together complete on several threads at once.
+            lock (GlobalVariables.UploadQueue)
+                GlobalVariables.UploadQueue.Add(row, files);
         }
     }
 }
