@@ -35,6 +35,19 @@ public class ClassifierTests : System.IDisposable
             Assert.Equal(new[] { "x1", "x2", "x3", "x4", "y", "class", "f(x)" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
             Assert.Equal("2", grid[4, 59].Value);
         }
+
+        // The data file's dot decimals are read the same where the decimal separator is a comma.
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            using (var form = new Mainwin())
+                Assert.Equal("4,8", Grid(form)[0, 0].Value);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -79,8 +92,8 @@ public class ClassifierTests : System.IDisposable
         using (var form = new Mainwin())
         {
         var ones = new[] { 1.0, 1.0 };
-        Assert.Equal(-1.0, form.RBF_Kernel(ones, ones));
-        Assert.Equal(-System.Math.E, form.RBF_Kernel(new[] { 0.0, 0.0 }, new[] { 4.0, 2.0 }), 12);
+        Assert.Equal(1.0, form.RBF_Kernel(ones, ones));
+        Assert.Equal(1 / System.Math.E, form.RBF_Kernel(new[] { 0.0, 0.0 }, new[] { 4.0, 2.0 }), 12);
         Assert.Equal(4.0, form.Polynomial_Kernel(new[] { 1.5, 0.0 }, ones));
         Assert.Equal(2.0, form.SquareDotProduct_Kernel(ones, ones));
         Assert.Equal(3.0, form.DotProduct(new[] { 1.0, 2.0, 9.0 }, ones));

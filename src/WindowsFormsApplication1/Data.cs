@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Json;
@@ -60,7 +61,7 @@ namespace WindowsFormsApplication1
 
                 element.a = 0;
                 for (i = 0; i < p.Length - 1; i++)
-                    element.x[i] = Convert.ToDouble(p[i]);
+                    element.x[i] = Convert.ToDouble(p[i], CultureInfo.InvariantCulture);
                 element.y = Convert.ToInt32(p[i]);
                 values.Add(element);
             }

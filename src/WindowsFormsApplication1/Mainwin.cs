@@ -193,9 +193,9 @@ namespace WindowsFormsApplication1
         {
             double singma = 20.0f;
             double[] temp = Vector.Sub(x1, x2);
-            // Gives -exp(sqrt(|x1-x2|^2 / 20)); identical vectors give -1, and a squared distance
-            // of 20 gives about -2.718.
-            return -Math.Exp(Math.Sqrt(Vector.DotProduct(temp, temp) / singma));
+            // Gaussian exp(-|x1-x2|^2 / 20); identical vectors give 1, and a squared distance of
+            // 20 gives about 0.368.
+            return Math.Exp(-Vector.DotProduct(temp, temp) / singma);
         }
 
         //Обработчик события нажатия на кнопку Calc
