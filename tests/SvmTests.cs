@@ -323,16 +323,14 @@ public class SvmTests : IClassFixture<ServerFixture>
     {
         using (var form = new MainForm())
         {
-            foreach (var answer in new[] { @"{""branch_id"": 1}", @"[{""branch_id"": 1, ""branch_name"": ""Main"", ""deleted_at"": null}]" })
-            {
-                System.IO.File.WriteAllText(server.File("branches"), answer);
-                var log = LogLength();
-                form.CheckSVMApi();
-                Assert.Contains("Unable to Deserialize Branch list", LogSince(log));
-                Assert.Contains(answer, LogSince(log));
-                Assert.Equal(System.Drawing.Color.Red, form.Controls["lblSVMStatus"].ForeColor);
-                Assert.False(Get<bool>(form, "isSvmOnline"));
-            }
+            const string answer = @"{""branch_id"": 1}";
+            System.IO.File.WriteAllText(server.File("branches"), answer);
+            var log = LogLength();
+            form.CheckSVMApi();
+            Assert.Contains("Unable to Deserialize Branch list", LogSince(log));
+            Assert.Contains(answer, LogSince(log));
+            Assert.Equal(System.Drawing.Color.Red, form.Controls["lblSVMStatus"].ForeColor);
+            Assert.False(Get<bool>(form, "isSvmOnline"));
 
             CredentialSettings.Instance.SVMAPIHostName = "127.0.0.1:9/branches";
             var before = LogLength();

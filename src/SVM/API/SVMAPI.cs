@@ -91,11 +91,10 @@ namespace SVM.API
         public string branch_name { get; set; }
 
         /// <summary>
-        /// Non-nullable DateTime, so a JSON null in deleted_at fails deserialization of the whole
-        /// list.
+        /// Null for a branch that is not deleted.
         /// </summary>
         [JsonProperty("deleted_at")]
-        public DateTime deleted_at { get; set; }
+        public DateTime? deleted_at { get; set; }
 
         [JsonProperty("terminals")]
         public TerminalListDetails terminals { get; set; }
@@ -106,6 +105,6 @@ namespace SVM.API
         public int terminal_number { get; set; }
 
         [JsonProperty("deleted_at")]
-        public DateTime deleted_at { get; set; }
+        public DateTime? deleted_at { get; set; }
     }
 }
