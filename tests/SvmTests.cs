@@ -234,13 +234,28 @@ public class SvmTests : IClassFixture<ServerFixture>
             Assert.Equal(new[] { 1, 2, 33, 34, 0 }, Get<int[]>(form, "iChannelNum").Take(5));
         }
 
-        Save(new CredentialSettings { NVRPassword = "" }, CredentialSettings.FilePath);
+        Save(new CredentialSettings { NVRPassword = "", S3HostName = $"http://127.0.0.1:{server.Port}" }, CredentialSettings.FilePath);
         var log = LogLength();
         using (var form = new MainForm())
         {
             Assert.Equal(System.Drawing.Color.Red, form.Controls["lblNVRStatus"].ForeColor);
             Assert.Contains("NET_DVR_Login_V30 failed, error code= 1", LogSince(log));
         }
+
+        // Refused at the start, the login succeeds on a later tick: the label turns green on the
+        // window's thread and the download workers use the new login.
+        var offThread = true;
+        RunProgram(form =>
+        {
+            var label = form.Controls["lblNVRStatus"];
+            label.ForeColorChanged += (sender, e) => offThread = label.InvokeRequired;
+            CredentialSettings.Instance.NVRPassword = "admin";
+            System.IO.File.WriteAllText(Path.Combine(GlobalVariables.RequestFolderPath, "late.json"),
+                @"[{""event_id"": 1001, ""or_number"": ""OR-9"", ""start_time"": ""2026-12-14T09:00:00"", ""end_time"": ""2026-12-14T09:01:00"", ""branch_id"": ""1"", ""terminal_number"": ""1""}]");
+            Pump(() => Statuses().SequenceEqual(new[] { "Done" }));
+            Assert.Equal(System.Drawing.Color.Green, label.ForeColor);
+        });
+        Assert.False(offThread);
     }
 
     [Fact]
@@ -251,9 +266,11 @@ public class SvmTests : IClassFixture<ServerFixture>
             {""event_id"": 1004, ""or_number"": ""OR-2"", ""start_time"": ""2026-12-14T10:00:00"", ""end_time"": ""2026-12-14T10:02:00"", ""branch_id"": ""1"", ""terminal_number"": ""2""}]";
         using (var form = new MainForm())
         {
+            // A processed file of the same name, from an earlier request, is replaced.
+            System.IO.File.WriteAllText(Path.Combine(GlobalVariables.ProcessedFolderPath, "two.json"), "[]");
             System.IO.File.WriteAllText(Path.Combine(GlobalVariables.RequestFolderPath, "two.json"), requests);
             Pump(() => Statuses().Length == 2 && Statuses().All(s => s == "Done"));
-            Assert.True(System.IO.File.Exists(Path.Combine(GlobalVariables.ProcessedFolderPath, "two.json")));
+            Assert.Equal(requests, System.IO.File.ReadAllText(Path.Combine(GlobalVariables.ProcessedFolderPath, "two.json")));
             Assert.False(System.IO.File.Exists(Path.Combine(GlobalVariables.RequestFolderPath, "two.json")));
             Assert.Equal(new[] { "1", "Camera 1", "12/14/2026 09:00:00", "12/14/2026 09:01:00" },
                 GlobalVariables.QueueList[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text));
@@ -338,6 +355,17 @@ public class SvmTests : IClassFixture<ServerFixture>
             Assert.Contains("Failed to get Branch And Terminal Info", LogSince(before));
             Assert.Equal(System.Drawing.Color.Red, form.Controls["lblSVMStatus"].ForeColor);
         }
+
+        // Offline at the start, online on a later tick: the label turns green on the window's thread.
+        var offThread = true;
+        RunProgram(form =>
+        {
+            var label = form.Controls["lblSVMStatus"];
+            label.ForeColorChanged += (sender, e) => offThread = label.InvokeRequired;
+            System.IO.File.Copy(Path.Combine(Base, "branches"), server.File("branches"), true);
+            Pump(() => label.ForeColor == System.Drawing.Color.Green);
+        });
+        Assert.False(offThread);
     }
 
     [Fact]

@@ -59,7 +59,7 @@ namespace SVM
             LoginToNVR();
             CheckSVMApi();
             // Workers are built after login because each DownloadBackgroundWorker is given
-            // m_lUserID and iChannelNum. A failed login hands them -1.
+            // m_lUserID and iChannelNum. A failed login hands them -1 until a later login succeeds.
             LoadThreads();
 
             ActionLogger.Instance.Write("Opening SVM-Video Downloader App Version " + Application.ProductVersion);
@@ -183,14 +183,26 @@ namespace SVM
         /// </summary>
         public void CheckSVMApi()
         {
-            lblSVMStatus.Text = "SVM: " + CredentialSettings.Instance.SVMAPIHostName;
+            OnUiThread(() => lblSVMStatus.Text = "SVM: " + CredentialSettings.Instance.SVMAPIHostName);
             isSvmOnline = new SVMAPI().GetBranchAndTerminalInfo();
-            lblSVMStatus.ForeColor = isSvmOnline ? System.Drawing.Color.Green : System.Drawing.Color.Red;
+            OnUiThread(() => lblSVMStatus.ForeColor = isSvmOnline ? System.Drawing.Color.Green : System.Drawing.Color.Red);
+        }
+
+        /// <summary>
+        /// Runs the action on the window's thread: LoginToNVR and CheckSVMApi also run on the
+        /// request worker's thread.
+        /// </summary>
+        private void OnUiThread(MethodInvoker action)
+        {
+            if (InvokeRequired)
+                Invoke(action);
+            else
+                action();
         }
 
         public void LoginToNVR()
         {
-            lblNVRStatus.Text = "NVR: " + CredentialSettings.Instance.NVRHostname;
+            OnUiThread(() => lblNVRStatus.Text = "NVR: " + CredentialSettings.Instance.NVRHostname);
             var ipAddress = CredentialSettings.Instance.NVRHostname;
             // short.Parse throws on a port that is empty, non-numeric or above 32767. That
             // exception escapes both the constructor and the request worker.
@@ -204,12 +216,14 @@ namespace SVM
                 iLastErr = CHCNetSDK.NET_DVR_GetLastError();
                 str1 = "NET_DVR_Login_V30 failed, error code= " + iLastErr;
                 ActionLogger.Instance.Write(str1);
-                lblNVRStatus.ForeColor = System.Drawing.Color.Red;
+                OnUiThread(() => lblNVRStatus.ForeColor = System.Drawing.Color.Red);
                 isNvrOnline = false;
                 return;
             }
             ActionLogger.Instance.Write("Login Success!");
-            lblNVRStatus.ForeColor = System.Drawing.Color.Green;
+            foreach (DownloadBackgroundWorker worker in downloadThread.Values)
+                worker.userId = m_lUserID;
+            OnUiThread(() => lblNVRStatus.ForeColor = System.Drawing.Color.Green);
             isNvrOnline = true;
             dwAChanTotalNum = (uint)DeviceInfo.byChanNum;
             // The digital channel count is split across two bytes. The high byte counts in units
@@ -254,7 +268,7 @@ namespace SVM
             {
                 iLastErr = CHCNetSDK.NET_DVR_GetLastError();
                 str1 = "NET_DVR_GET_IPPARACFG_V40 failed, error code= " + iLastErr;
-                MessageBox.Show(str1);
+                OnUiThread(() => MessageBox.Show(str1));
             }
             else
             {
@@ -476,8 +490,9 @@ namespace SVM
                             GlobalVariables.Requestlist.AddRange(JsonConvert.DeserializeObject<List<RequestDetails>>(jsonstring));
 
                         // The path is turned into the processed path by replacing every "Requests"
-                        // in the full path. A file that fails to parse is not moved, so it is
-                        // retried on every tick.
+                        // in the full path, and a processed file of the same name is replaced. A
+                        // file that fails to parse is not moved, so it is retried on every tick.
+                        File.Delete(file.Replace("Requests", "Processed"));
                         File.Move(file, file.Replace("Requests", "Processed"));
                     }
                     catch (Exception exception)

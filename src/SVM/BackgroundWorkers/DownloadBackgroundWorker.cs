@@ -12,7 +12,7 @@ namespace SVM.BackgroundWorkers
     /// </summary>
     public class DownloadBackgroundWorker : BackgroundWorker
     {
-        private readonly int userId;
+        public int userId;
         private readonly int[] channelNumbers;
         private NVRRequestInfo info;
 
