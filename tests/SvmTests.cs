@@ -145,7 +145,7 @@ public class SvmTests : IClassFixture<ServerFixture>
         });
 
         using (var run = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run"))
-            Assert.EndsWith(@"\SVM.exe", (string)run.GetValue("SVM"));
+            Assert.Equal(Path.Combine(Base, "SVM.exe"), run.GetValue("SVM"));
         using (var svm = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\SVM"))
             Assert.Equal(new object[] { "SVM", "1.0.10.0" }, new[] { svm.GetValue("Name"), svm.GetValue("Version") });
         Assert.Equal("VERSION: 1.0.10.0", version);

@@ -204,9 +204,9 @@ namespace SVM
         {
             OnUiThread(() => lblNVRStatus.Text = "NVR: " + CredentialSettings.Instance.NVRHostname);
             var ipAddress = CredentialSettings.Instance.NVRHostname;
-            // short.Parse throws on a port that is empty, non-numeric or above 32767. That
+            // ushort.Parse throws on a port that is empty, non-numeric or above 65535. That
             // exception escapes both the constructor and the request worker.
-            var port = short.Parse(CredentialSettings.Instance.NVRPort);
+            var port = ushort.Parse(CredentialSettings.Instance.NVRPort);
             var userName = CredentialSettings.Instance.NVRUsername;
             var userPassword = CredentialSettings.Instance.NVRPassword;
 
@@ -604,6 +604,7 @@ namespace SVM
             // ShowDialog blocks the constructor until the update check's worker finishes, so
             // startup waits for it.
             frmLoad.ShowDialog();
+            frmLoad.Dispose();
         }
         #endregion
 

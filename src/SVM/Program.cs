@@ -43,15 +43,15 @@ namespace SVM
                     Application.Exit();
                 };
 
-                // BaseDirectory ends with a separator. Taking GetDirectoryName first strips it, so
-                // GetParent returns the folder one level above the executable's folder.
-                var parent = Directory.GetParent(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory));
+                // The Run value names the executable in its own folder, BaseDirectory.
+                var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 var key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                 // The Run value is written only when there is no "SVM" entry yet, so a path that
                 // is already there is never overwritten. The key is assumed to exist, since
                 // OpenSubKey returns null otherwise.
                 if (!key.GetValueNames().Where(r => r.Equals("SVM")).Select(r => r).Any())
-                    key.SetValue("SVM", parent.FullName + @"\" + Application.ProductName + ".exe");
+                    key.SetValue("SVM", Path.Combine(folder.FullName, Application.ProductName + ".exe"));
+                key.Close();
 
                 Application.Run(mainForm);
             }
