@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SVM.Entities;
-using Directory = System.IO.Directory;
 using DirectoryInfo = System.IO.DirectoryInfo;
 using Path = System.IO.Path;
 
@@ -43,14 +42,13 @@ namespace SVM
                     Application.Exit();
                 };
 
-                // The Run value names the executable in its own folder, BaseDirectory.
-                var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 var key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                 // The Run value is written only when there is no "SVM" entry yet, so a path that
                 // is already there is never overwritten. The key is assumed to exist, since
-                // OpenSubKey returns null otherwise.
+                // OpenSubKey returns null otherwise. The value names the executable in its own
+                // folder, BaseDirectory.
                 if (!key.GetValueNames().Where(r => r.Equals("SVM")).Select(r => r).Any())
-                    key.SetValue("SVM", Path.Combine(folder.FullName, Application.ProductName + ".exe"));
+                    key.SetValue("SVM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Application.ProductName + ".exe"));
                 key.Close();
 
                 Application.Run(mainForm);
