@@ -191,11 +191,11 @@ namespace WindowsFormsApplication1
         }
         public double RBF_Kernel(double[] x1, double[] x2)
         {
-            double singma = 20.0f;
+            double sigma = 20.0f;
             double[] temp = Vector.Sub(x1, x2);
             // Gaussian exp(-|x1-x2|^2 / 20); identical vectors give 1, and a squared distance of
             // 20 gives about 0.368.
-            return Math.Exp(-Vector.DotProduct(temp, temp) / singma);
+            return Math.Exp(-Vector.DotProduct(temp, temp) / sigma);
         }
 
         //Обработчик события нажатия на кнопку Calc

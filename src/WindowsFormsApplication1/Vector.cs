@@ -66,7 +66,7 @@ namespace WindowsFormsApplication1
             {
                 res[i] = x1[i] * x2;
             }
-            return (res);
+            return res;
         }
         public static double DotProduct(double[] x1, double[] x2)
         {
