@@ -225,7 +225,7 @@ namespace SVM
                 worker.userId = m_lUserID;
             OnUiThread(() => lblNVRStatus.ForeColor = System.Drawing.Color.Green);
             isNvrOnline = true;
-            dwAChanTotalNum = (uint)DeviceInfo.byChanNum;
+            dwAChanTotalNum = DeviceInfo.byChanNum;
             // The digital channel count is split across two bytes. The high byte counts in units
             // of 256, so byIPChanNum 10 with byHighDChanNum 1 gives 266.
             dwDChanTotalNum = (uint)DeviceInfo.byIPChanNum + 256 * (uint)DeviceInfo.byHighDChanNum;
@@ -261,9 +261,7 @@ namespace SVM
             // Only group 0 is requested, so at most the first 64 IP channels are read.
             Int32 iGroupNo = 0;    //该Demo仅获取第一组64个通道，如果设备IP通道多于64，需要按组号0~i多次调用NET_DVR_GET_IPPARACFG_V40获取
 
-            // 1062 is the config command passed to NET_DVR_GetDVRConfig; the error text below
-            // labels it NET_DVR_GET_IPPARACFG_V40.
-            if (!CHCNetSDK.NET_DVR_GetDVRConfig(m_lUserID, 1062u, iGroupNo, ptrIpParaCfgV40,
+            if (!CHCNetSDK.NET_DVR_GetDVRConfig(m_lUserID, CHCNetSDK.NET_DVR_GET_IPPARACFG_V40, iGroupNo, ptrIpParaCfgV40,
                     dwSize, ref dwReturn))
             {
                 iLastErr = CHCNetSDK.NET_DVR_GetLastError();

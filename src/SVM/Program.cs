@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SVM.Entities;
-using DirectoryInfo = System.IO.DirectoryInfo;
 using Path = System.IO.Path;
 
 #endregion
@@ -47,7 +46,7 @@ namespace SVM
                 // is already there is never overwritten. The key is assumed to exist, since
                 // OpenSubKey returns null otherwise. The value names the executable in its own
                 // folder, BaseDirectory.
-                if (!key.GetValueNames().Where(r => r.Equals("SVM")).Select(r => r).Any())
+                if (!key.GetValueNames().Where(r => r.Equals("SVM")).Any())
                     key.SetValue("SVM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Application.ProductName + ".exe"));
                 key.Close();
 

@@ -1,6 +1,5 @@
 using OBS;
 using OBS.Model;
-using RestSharp;
 using SVM.Entities;
 using System;
 
@@ -21,8 +20,7 @@ namespace SVM.API {
             var config = new ObsConfig();
             config.Endpoint = endpoint;
 
-            var obsClient = new ObsClient(accessKey, secretKey, config);
-            return obsClient;
+            return new ObsClient(accessKey, secretKey, config);
         }
 
 

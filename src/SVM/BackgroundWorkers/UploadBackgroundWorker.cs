@@ -3,8 +3,6 @@ using SVM.Entities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Lifetime;
 
 namespace SVM.BackgroundWorkers
 {
@@ -31,7 +29,7 @@ namespace SVM.BackgroundWorkers
                 // The argument must be a KeyValuePair<int, string[]> or the cast throws. The key
                 // is the queue row index, Value[0] is the local file and Value[1] is the object
                 // path in the bucket.
-                filepaths = ((KeyValuePair<int, string[]>)e.Argument);
+                filepaths = (KeyValuePair<int, string[]>)e.Argument;
             }
 
             // Result is read only on success. After an exception it cannot be read, so the
@@ -60,7 +58,7 @@ namespace SVM.BackgroundWorkers
             {
                 if (e.Result != null)
                 {
-                    filepaths = ((KeyValuePair<int, string[]>)e.Result);
+                    filepaths = (KeyValuePair<int, string[]>)e.Result;
                     GlobalVariables.QueueList[filepaths.Key].SubItems[4].Text = "Done";
                 }
             }
