@@ -46,7 +46,7 @@ namespace SVM
                 // is already there is never overwritten. The key is assumed to exist, since
                 // OpenSubKey returns null otherwise. The value names the executable in its own
                 // folder, BaseDirectory.
-                if (!key.GetValueNames().Where(r => r.Equals("SVM")).Any())
+                if (!key.GetValueNames().Any(r => r.Equals("SVM")))
                     key.SetValue("SVM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Application.ProductName + ".exe"));
                 key.Close();
 
